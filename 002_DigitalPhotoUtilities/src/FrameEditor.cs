@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
-using IDigitalPhotoUtility;
 
 namespace DigitalPhotoUtilities
 {
@@ -129,6 +128,33 @@ namespace DigitalPhotoUtilities
 		private Matte matte2 { get { return framer.Matte2; } }
 		private Matte frame { get { return framer.Frame; } }
 		private Matte wall { get { return framer.Wall; } }
+
+		public FrameEditor(Framer framer, IDigitalPhotoAction action) : this(framer, action, null)
+		{
+		}
+
+		public FrameEditor(Framer framer, IDigitalPhotoAction action, Image image)
+		{
+			InitializeComponent();
+			this.framer = framer;
+			this.action = action;
+			currentImage = image;
+			// The live preview renders a small copy; with no picture a blank one still shows the frame.
+			if (image == null)
+			{
+				renderingImage = new Bitmap(160, 120);
+				Graphics.FromImage(renderingImage).Clear(Color.White);
+			}
+			else
+			{
+				float scale = Math.Min(1.0f, 200.0f / Math.Max(image.Width, image.Height));
+				renderingImage = new Bitmap(image, new Size(Math.Max(1, (int)(image.Width * scale)), Math.Max(1, (int)(image.Height * scale))));
+			}
+			menuFont = SystemInformation.MenuFont;
+			customizeView();
+			stuffTextures();
+			unstuffObj(framer);
+		}
 
 
 		private void customizeView()
@@ -353,7 +379,7 @@ namespace DigitalPhotoUtilities
 
 			// Textures are matched by file name without extension; a saved texture with no
 			// matching file leaves its combo as it was, normally None.
-			string TexPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"Textures\";
+			string TexPath = Framer.TextureDir;
 			string[] fileArray = Directory.GetFiles(TexPath, "*.jpg");
 			foreach (string fileName in fileArray)
 			{

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using System.Runtime.Serialization;
+using System.IO;
 
 namespace DigitalPhotoUtilities
 {
@@ -263,7 +264,7 @@ namespace DigitalPhotoUtilities
 		{
 			get 
 			{
-				return AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "Textures\\";
+				return Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "Textures") + Path.DirectorySeparatorChar;
 			}
 		}
 
@@ -439,7 +440,7 @@ namespace DigitalPhotoUtilities
 		{
 			if (!active) // Added v1.2 - quit if not invoked from right caller.
 			{
-				return UtilityAttributes.None;
+				return UtilityAttributes.Nothing;
 			}
 
 			Size newSize = calcNewSize(image);
@@ -472,7 +473,7 @@ namespace DigitalPhotoUtilities
 				if (wasCancelled == DialogResult.Cancel)
 				{
 					action.CancelDoit();
-					return UtilityAttributes.None;
+					return UtilityAttributes.Nothing;
 				}
 			}
 
@@ -589,7 +590,7 @@ namespace DigitalPhotoUtilities
 		public UtilityStatus ActionCheck(Form parent, IDigitalPhotoAction action, out string description)
 		{
 			description = null;
-			return UtilityStatus.Ready;
+			return UtilityStatus.OK;
 		}
 
 		public UtilityPositionConstraints PositionConstraints

@@ -568,9 +568,9 @@ namespace PhotoFramer
 		private void loadEmailDefaults()
 		{
 			int value = GetDefaultValue("EmailQuality");
-			if (value != -1) parent.SaveQuality = value;
+			if (value != -1) parent.EmailQuality = value;
 			
-			qualityBar.Value = parent.SaveQuality;
+			qualityBar.Value = parent.EmailQuality;
 
 			// GetDefaultValue returns -1 when there is no stored value, and -1 clears the
 			// selection, so the check below falls back to the first item.

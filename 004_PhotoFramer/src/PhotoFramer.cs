@@ -2306,6 +2306,7 @@ namespace PhotoFramer {
 	 
 	 if(sourceImage==null) return;
 	 prnDoc.DocumentName="PhotoFramer "+Path.GetFileName(sourceFile);
+	 prnDoc.DefaultPageSettings.PrinterResolution=getHighQualityResolution(prnDoc);
 	 
 	 if(queryPrintSize) {
 	    PrintSizer psizer=new PrintSizer(this, prnDoc);

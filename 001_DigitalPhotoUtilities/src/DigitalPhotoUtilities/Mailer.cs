@@ -235,10 +235,10 @@ namespace DigitalPhotoUtilities
 			string imageFilename;
 			if (deleteAfterSend) 
 			{
-				imageFilename = tempFiles.BasePath + @"\" + Path.GetFileNameWithoutExtension(sourceFile) + ".jpg";
+				imageFilename = Path.Combine(tempFiles.BasePath, Path.GetFileNameWithoutExtension(sourceFile) + ".jpg");
 				if (File.Exists(imageFilename))
 				{
-					imageFilename = tempFiles.BasePath + @"\" + Path.GetFileNameWithoutExtension(sourceFile) + DateTime.Now.Millisecond + ".jpg";
+					imageFilename = Path.Combine(tempFiles.BasePath, Path.GetFileNameWithoutExtension(sourceFile) + DateTime.Now.Millisecond + ".jpg");
 				}
 
 				ImageCodecInfo[] codecs = ImageCodecInfo.GetImageEncoders();
@@ -287,7 +287,7 @@ namespace DigitalPhotoUtilities
 
 			if (ZipFiles)
 			{
-				string zipFile = tempFiles.TempDir + @"\pictures.zip";
+				string zipFile = Path.Combine(tempFiles.TempDir, "pictures.zip");
 				zipFiles(tempFiles, zipFile);
 				MapiObj.Attach(zipFile);
 				Trace.WriteLine("Mailer: added zip file");
@@ -329,7 +329,7 @@ namespace DigitalPhotoUtilities
 				string zipFile;
 				if (ZipFiles)
 				{
-					zipFile = tempFiles.BasePath + @"\pictures.zip";
+					zipFile = Path.Combine(tempFiles.BasePath, "pictures.zip");
 					File.Delete(zipFile);
 				}
 
@@ -457,7 +457,7 @@ namespace DigitalPhotoUtilities
 			if (utils[utils.Count - 1] != this)
 			{
 				description = "Mailer must be the last utility in an action otherwise the action will not work properly";
-				return UtilityStatus.Recommended;
+				return UtilityStatus.Warning;
 			}
 			return UtilityStatus.OK;
 		}
