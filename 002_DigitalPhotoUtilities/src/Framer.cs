@@ -40,7 +40,8 @@ namespace DigitalPhotoUtilities
 		public void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			info.AddValue( "FrameList", FrameList );
-			info.AddValue( "Query", Query );
+			// Written as a number: Mono's SoapFormatter reads an enum in ISerializable data back as 0.
+			info.AddValue( "Query", (int) Query );
 
 			info.AddValue( "PaperTexture", PaperTexture );
 			info.AddValue( "PaperTextureRelief", PaperTextureRelief );
@@ -52,7 +53,7 @@ namespace DigitalPhotoUtilities
 			initializePlugin();
 			// FrameList and Query are read without a fallback, so data missing them fails to load.
 			FrameList = (ArrayList) info.GetValue( "FrameList" , typeof(ArrayList) );
-			Query = (BatchSetting) info.GetValue( "Query" , typeof(BatchSetting) );
+			Query = (BatchSetting) (int) info.GetValue( "Query" , typeof(int) );
 			// Older data lacks the texture fields. In that case GetValue throws and the
 			// constructor defaults are restored.
 			try 
@@ -521,7 +522,10 @@ namespace DigitalPhotoUtilities
 			{
 				// EXIF and other metadata are copied so the framed output keeps the source's
 				// properties.
-				foreach (PropertyItem i in image.PropertyItems) { output.SetPropertyItem(i); }
+				// libgdiplus (Mono) keeps no properties on an in-memory bitmap and refuses them;
+				// there the picture is framed without its metadata.
+				try { foreach (PropertyItem i in image.PropertyItems) { output.SetPropertyItem(i); } }
+				catch (NotSupportedException) { }
 				image = output;
 			}
 

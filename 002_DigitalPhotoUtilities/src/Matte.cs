@@ -97,7 +97,9 @@ namespace DigitalPhotoUtilities
 				Texture = null;
 			}
 			try {
-				Bevel = (BevelAmount) info.GetValue("Bevel", typeof(BevelAmount));
+				// Written as a number, since Mono's SoapFormatter reads an enum inside ISerializable
+				// data back as 0; an enum written elsewhere converts to the same number.
+				Bevel = (BevelAmount) (int) info.GetValue("Bevel", typeof(int));
 			} catch {
 				// Older saved settings stored Bevel as a bool; true maps to medium and false to
 				// none, so those files still load.
@@ -141,7 +143,7 @@ namespace DigitalPhotoUtilities
 			info.AddValue("Roundness", this.Roundness);
 			info.AddValue("Color", this.Color);
 			info.AddValue("Texture", this.Texture);
-			info.AddValue("Bevel", this.Bevel);
+			info.AddValue("Bevel", (int) this.Bevel);
 			info.AddValue("TextureDepth", this.TextureDepth);
 			info.AddValue("TextureSize", this.TextureSize);
 		}
