@@ -212,12 +212,14 @@ namespace DigitalPhotoUtilities
 			}
 
 			tempDir = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-			tempFiles = new TempFileCollection();
-			if (!Directory.Exists(tempFiles.BasePath))
+			// A folder of its own; BasePath would also make and list an empty .tmp file, which
+			// would then be mailed and counted as a picture.
+			tempFiles = new TempFileCollection(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+			if (!Directory.Exists(tempFiles.TempDir))
 			{
-				Directory.CreateDirectory(tempFiles.BasePath);
+				Directory.CreateDirectory(tempFiles.TempDir);
 			}
-			Trace.WriteLine(string.Format("Mailer: created temp dir {0}, MapiObj {1}", tempFiles.BasePath, MapiObj)); 
+			Trace.WriteLine(string.Format("Mailer: created temp dir {0}, MapiObj {1}", tempFiles.TempDir, MapiObj)); 
 		}
 
 		public UtilityAttributes Doit(ref Image image, ref ArrayList encoderParameters, ref string destinationFile, string sourceFile, Form parent, IDigitalPhotoAction action, UtilityAttributes changed)
@@ -235,10 +237,10 @@ namespace DigitalPhotoUtilities
 			string imageFilename;
 			if (deleteAfterSend) 
 			{
-				imageFilename = Path.Combine(tempFiles.BasePath, Path.GetFileNameWithoutExtension(sourceFile) + ".jpg");
+				imageFilename = Path.Combine(tempFiles.TempDir, Path.GetFileNameWithoutExtension(sourceFile) + ".jpg");
 				if (File.Exists(imageFilename))
 				{
-					imageFilename = Path.Combine(tempFiles.BasePath, Path.GetFileNameWithoutExtension(sourceFile) + DateTime.Now.Millisecond + ".jpg");
+					imageFilename = Path.Combine(tempFiles.TempDir, Path.GetFileNameWithoutExtension(sourceFile) + DateTime.Now.Millisecond + ".jpg");
 				}
 
 				ImageCodecInfo[] codecs = ImageCodecInfo.GetImageEncoders();
@@ -329,7 +331,7 @@ namespace DigitalPhotoUtilities
 				string zipFile;
 				if (ZipFiles)
 				{
-					zipFile = Path.Combine(tempFiles.BasePath, "pictures.zip");
+					zipFile = Path.Combine(tempFiles.TempDir, "pictures.zip");
 					File.Delete(zipFile);
 				}
 
@@ -345,7 +347,7 @@ namespace DigitalPhotoUtilities
                 if (deleteAfterSend) 
                 {
                     tempFiles.Delete();
-                    Directory.Delete(tempFiles.BasePath);
+                    Directory.Delete(tempFiles.TempDir);
                 }
 			}
 		}
