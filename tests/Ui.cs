@@ -39,10 +39,14 @@ namespace Tests
 							if (!f.Visible || !f.Modal || handled.Contains(f)) continue;
 							handled.Add(f);
 							Captions.Add(f.Text);
-							if (answer != null && answer(f)) continue;
-							if (f.GetType().Name == "MessageBoxForm") { if (!Click(f, button) && !Click(f, "OK")) f.Close(); }
-							else if (f.AcceptButton != null && f.GetType().Name != "DialogForm") f.AcceptButton.PerformClick();
-							else f.Close();
+							// Answered after this tick, so that a dialog the answer opens is answered too.
+							f.BeginInvoke((Action)(() =>
+							{
+								if (answer != null && answer(f)) return;
+								if (f.GetType().Name == "MessageBoxForm") { if (!Click(f, button) && !Click(f, "OK")) f.Close(); }
+								else if (f.AcceptButton != null && f.GetType().Name != "DialogForm") f.AcceptButton.PerformClick();
+								else f.Close();
+							}));
 						}
 					};
 					timer.Start();

@@ -2471,6 +2471,11 @@ namespace PhotoFramer {
 	 if(direction==rotateDirection.Left) rotation=15L;
 	 
 	 parms.Param[0]=new EncoderParameter(System.Drawing.Imaging.Encoder.Transformation, rotation);
+	 if(Type.GetType("Mono.Runtime")!=null) {
+	    // libgdiplus ignores the transformation: turn a copy, then save that.
+	    image=(System.Drawing.Image)image.Clone();
+	    image.RotateFlip(direction==rotateDirection.Left ? RotateFlipType.Rotate270FlipNone : RotateFlipType.Rotate90FlipNone);
+	 }
 	 
 	 image.Save(stream, encoders[1], parms);
       }
