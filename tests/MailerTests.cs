@@ -101,6 +101,31 @@ namespace Tests
 		}
 
 		[Fact]
+		public void FramerOutputFeedsMailerInAHostBatch()
+		{
+			string outbox = NewOutbox();
+			Mailer mailer = NewMailer();
+			Framer framer = new Framer();
+			string file = Pictures(1)[0];
+			Size framed = Size.Empty;
+			Ui.Run(() =>
+			{
+				var action = new SimpleAction(mailer);
+				UtilityAttributes input, output;
+				ArrayList list = new ArrayList(new[] { file }), parameters = new ArrayList();
+				mailer.Start_Doit(null, action, out input, out output, ref list);
+				Image image = Image.FromFile(file);
+				string destination = file;
+				UtilityAttributes changed = framer.Doit(ref image, ref parameters, ref destination, file, null, new SimpleAction(framer), UtilityAttributes.Nothing);
+				framed = image.Size;
+				mailer.Doit(ref image, ref parameters, ref destination, file, null, action, changed);
+				mailer.End_Doit(null, action);
+			});
+			using (Image sent = Image.FromFile(Path.Combine(Path.ChangeExtension(Messages(outbox)[0], ".files"), "pic0.jpg")))
+				Assert.Equal(framed, sent.Size);
+		}
+
+		[Fact]
 		public void CancelledBatchSendsNothing()
 		{
 			string outbox = NewOutbox();

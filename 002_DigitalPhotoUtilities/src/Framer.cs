@@ -529,7 +529,8 @@ namespace DigitalPhotoUtilities
 				image = output;
 			}
 
-			return UtilityAttributes.IsIdempotent;
+			// The image is now the framed picture: a utility after this one (Mailer) takes that.
+			return UtilityAttributes.IsIdempotent | UtilityAttributes.IsTransform;
 		}
 
 		public void End_Doit(Form parent, IDigitalPhotoAction action)
