@@ -65,6 +65,32 @@ namespace Tests
 		}
 
 		[Fact]
+		public void BatchAsksOnceOrPerImageAndACancelStopsIt()
+		{
+			int asked = 0;
+			Ui.Run(() =>
+			{
+				Framer framer = new Framer();
+				var action = new PhotoFramer.SimpleAction(framer);
+				Form parent = new Form();
+				UtilityAttributes input, output;
+				ArrayList files = new ArrayList(), parameters = new ArrayList();
+				string destination = null;
+				framer.Start_Doit(parent, action, out input, out output, ref files);
+				Assert.Equal(0, asked);
+				Image image = Ui.Picture(100, 80);
+				Assert.Equal(UtilityAttributes.Nothing, framer.Doit(ref image, ref parameters, ref destination, null, parent, action, UtilityAttributes.Nothing));
+				Assert.True(action.DoitCancelled);
+
+				framer.Query = Framer.BatchSetting.QueryOnce;
+				framer.Start_Doit(parent, action, out input, out output, ref files);
+				Assert.NotEqual(UtilityAttributes.Nothing, framer.Doit(ref image, ref parameters, ref destination, null, parent, action, UtilityAttributes.Nothing));
+				Assert.True(image.Width > 100);
+			}, f => f is FrameEditor && Ui.Click(f, ++asked == 1 ? "Cancel" : "OK"));
+			Assert.Equal(2, asked);
+		}
+
+		[Fact]
 		public void InactiveMattesAddNothing()
 		{
 			Framer framer = new Framer();
