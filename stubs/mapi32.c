@@ -3,6 +3,8 @@
  * This small mail drop keeps each message as a file in an outbox folder instead of sending it.
  * Outbox: $MAPI_OUTBOX, else ~/MapiOutbox. Each message is msg-<time>-<n>.txt (To, Cc, Subject,
  * a blank line, the body), its attachments copied into the folder msg-<time>-<n>.files.
+ * It has no window: a message sent with MAPI_DIALOG is written as handed in, and one with no
+ * recipient and no MAPI_DIALOG is refused, as Simple MAPI does.
  * The address book is addressbook.txt in the outbox: one "Name <address>" a line.
  * Built by Mailer.csproj as MAPI32.DLL beside Mailer.dll, where Mono looks for it.
  */
@@ -17,8 +19,10 @@
 #define MAPI_USER_ABORT 1
 #define MAPI_E_FAILURE 2
 #define MAPI_E_ATTACHMENT_NOT_FOUND 11
+#define MAPI_E_UNKNOWN_RECIPIENT 14
 #define MAPI_E_INVALID_SESSION 19
 #define MAPI_CC 2
+#define MAPI_DIALOG 0x8
 
 typedef struct { uint32_t reserved, recipClass; char *name, *address; uint32_t eIDSize; void *entryID; } MapiRecipDesc;
 typedef struct { uint32_t reserved, flags; int32_t position; char *path, *name; void *type; } MapiFileDesc;
@@ -70,6 +74,7 @@ uint32_t MAPISendMail(uintptr_t session, uintptr_t ui, MapiMessage *msg, uint32_
 	uint32_t i;
 	FILE *f;
 	if (!msg) return MAPI_E_FAILURE;
+	if (msg->recipCount == 0 && !(flags & MAPI_DIALOG)) return MAPI_E_UNKNOWN_RECIPIENT;
 	for (i = 0; i < msg->fileCount; i++) {
 		f = fopen(msg->files[i].path, "rb");
 		if (!f) return MAPI_E_ATTACHMENT_NOT_FOUND;

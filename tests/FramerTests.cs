@@ -82,12 +82,22 @@ namespace Tests
 				Assert.Equal(UtilityAttributes.Nothing, framer.Doit(ref image, ref parameters, ref destination, null, parent, action, UtilityAttributes.Nothing));
 				Assert.True(action.DoitCancelled);
 
+				Point offset;
+				Assert.NotEqual(UtilityAttributes.Nothing, framer.Doit(ref image, ref parameters, ref destination, null, parent, action, UtilityAttributes.Nothing));
+				Assert.Equal(40, framer.Matte1.Width);
+				Assert.Equal(Borders(framer, new Size(100, 80), out offset), image.Size);
+
 				framer.Query = Framer.BatchSetting.QueryOnce;
 				framer.Start_Doit(parent, action, out input, out output, ref files);
 				Assert.NotEqual(UtilityAttributes.Nothing, framer.Doit(ref image, ref parameters, ref destination, null, parent, action, UtilityAttributes.Nothing));
 				Assert.True(image.Width > 100);
-			}, f => f is FrameEditor && Ui.Click(f, ++asked == 1 ? "Cancel" : "OK"));
-			Assert.Equal(2, asked);
+			}, f =>
+			{
+				if (!(f is FrameEditor)) return false;
+				if (++asked == 2) ((TextBox)Ui.Field(f, "matte1WidthBox")).Text = "40";
+				return Ui.Click(f, asked == 1 ? "Cancel" : "OK");
+			});
+			Assert.Equal(3, asked);
 		}
 
 		[Fact]

@@ -147,7 +147,7 @@ namespace Tests
 			});
 			Assert.Equal(2, entry.Addresses.Count);
 			Mapi.EmailAddress first = (Mapi.EmailAddress)entry.Addresses[0], second = (Mapi.EmailAddress)entry.Addresses[1];
-			Assert.Equal(new[] { "a@x.org", "a@x.org", "b@y.org", "smtp:b@y.org" }, new[] { first.Name, first.Address, second.Name, second.Address });
+			Assert.Equal(new[] { "a@x.org", "smtp:a@x.org", "b@y.org", "smtp:b@y.org" }, new[] { first.Name, first.Address, second.Name, second.Address });
 		}
 
 		[Fact]

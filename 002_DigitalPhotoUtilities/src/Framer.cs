@@ -444,6 +444,19 @@ namespace DigitalPhotoUtilities
 				return UtilityAttributes.Nothing;
 			}
 
+			if (parent != null && Query == BatchSetting.QueryPerImage)
+			{
+				FrameEditor editor = new FrameEditor(this, action, image);
+
+				DialogResult wasCancelled = editor.ShowDialog();
+
+				if (wasCancelled == DialogResult.Cancel)
+				{
+					action.CancelDoit();
+					return UtilityAttributes.Nothing;
+				}
+			}
+
 			Size newSize = calcNewSize(image);
 
 			// calcNewSize adds twice each border, so the difference is even and this puts the
@@ -461,22 +474,6 @@ namespace DigitalPhotoUtilities
 
 			Size newImageSize = new Size(image.Width, image.Height);
 			int depth = 0;
-
-			// The per-image dialog opens after the picture is drawn but before any matte is
-			// rendered. Edits made in the dialog therefore apply to this image, although the
-			// output size has already been computed from the earlier settings.
-			if (parent != null && Query == BatchSetting.QueryPerImage)
-			{
-				FrameEditor editor = new FrameEditor(this, action, image);
-
-				DialogResult wasCancelled = editor.ShowDialog();
-
-				if (wasCancelled == DialogResult.Cancel)
-				{
-					action.CancelDoit();
-					return UtilityAttributes.Nothing;
-				}
-			}
 
 			foreach (Matte matte in FrameList)
 			{

@@ -130,7 +130,7 @@ namespace DigitalPhotoUtilities
 			while ( findPos != -1 )
 			{
 				String addr = baseString.Substring(startPos, findPos - startPos).Trim();
-				Mapi.EmailAddress x = new Mapi.EmailAddress(addr, addr);
+				Mapi.EmailAddress x = new Mapi.EmailAddress(addr, "smtp:" + addr);
 				Addresses.Add(x);
 				startPos = findPos + 1;
 
@@ -142,9 +142,6 @@ namespace DigitalPhotoUtilities
 			if ( baseString.Length > startPos )
 			{
 				String addr = baseString.Substring(startPos).Trim();
-
-				// Only the last piece gets the "smtp:" prefix on its address; the pieces split off
-				// at commas keep the bare text.
 				Mapi.EmailAddress x = new Mapi.EmailAddress(addr, "smtp:" + addr);
 				Addresses.Add(x);
 			}

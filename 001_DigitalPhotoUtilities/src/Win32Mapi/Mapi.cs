@@ -95,7 +95,7 @@ namespace Win32Mapi
 		private static extern int MAPIFreeBuffer(IntPtr buffer);
 
 		private const int MAPI_TO = 1, MAPI_CC = 2;
-		private const int MAPI_LOGON_UI = 0x1;
+		private const int MAPI_LOGON_UI = 0x1, MAPI_DIALOG = 0x8;
 
 		private static readonly string[] errors = {
 			"OK", "User abort", "General MAPI failure", "MAPI login failure", "Disk full",
@@ -167,7 +167,8 @@ namespace Win32Mapi
 			msg.files = allocArray(files, typeof(MapiFileDesc));
 			try
 			{
-				lastError = MAPISendMail(session, winhandle, msg, 0, 0);
+				// Simple MAPI needs a recipient unless the mail client shows the message for the user to address.
+				lastError = MAPISendMail(session, winhandle, msg, recpts.Count == 0 ? MAPI_DIALOG : 0, 0);
 			}
 			catch (Exception)
 			{
