@@ -43,6 +43,8 @@ namespace Tests
 		public void DoitFramesThePicture()
 		{
 			Framer framer = new Framer();
+			framer.Matte1.Texture = "Linen"; // a white placeholder
+			framer.Matte1.TextureDepth = 30;
 			string file = Path.Combine(Ui.TempDir(), "p.jpg");
 			Ui.Picture(400, 300).Save(file, ImageFormat.Jpeg);
 			Bitmap source = (Bitmap)Image.FromFile(file);
@@ -59,7 +61,8 @@ namespace Tests
 			Assert.Equal(source.GetPixel(300, 225).ToArgb(), framed.GetPixel(offset.X + 300, offset.Y + 225).ToArgb());
 			Assert.True(Near(framed.GetPixel(framed.Width / 2, 1), Color.Beige), "wall");
 			Size matte1 = framer.Matte1.CalcBoundingRect(new Rectangle(Point.Empty, source.Size));
-			Assert.True(Near(framed.GetPixel(framed.Width / 2, offset.Y - matte1.Height / 2), Color.Wheat), "inner matte");
+			// Wheat with 30 % of white over it.
+			Assert.True(Near(framed.GetPixel(framed.Width / 2, offset.Y - matte1.Height / 2), Color.FromArgb(248, 232, 202), 6), "textured inner matte");
 			// libgdiplus keeps no metadata on the new bitmap; elsewhere it is copied.
 			if (Type.GetType("Mono.Runtime") == null) Assert.Contains(framed.PropertyIdList, id => id == 0x010e);
 		}

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Configuration.Install;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.IO;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using PhotoFramer;
@@ -129,19 +130,25 @@ namespace Tests
 		[Fact]
 		public void PrintLaysTheFramedPictureWithinTheMargins()
 		{
-			string file = Pf.PictureFile(Ui.TempDir(), "a.jpg", 400, 300);
-			PreviewPrintController preview = new PreviewPrintController();
+			// Printed to a PostScript file through the printer; Mono's printing Graphics has an empty visible clip.
+			string file = Pf.PictureFile(Ui.TempDir(), "a.jpg", 400, 300), ps = Path.Combine(Ui.TempDir(), "page.ps");
+			Rectangle page = Rectangle.Empty, margins = Rectangle.Empty;
 			Ui.Run(() =>
 			{
 				var pf = Pf.Opened(file);
-				pf.PrintDoc.PrintController = preview;
+				pf.PrintDoc.PrinterSettings.PrintToFile = true;
+				pf.PrintDoc.PrinterSettings.PrintFileName = ps;
+				pf.PrintDoc.PrintPage += (s, e) => { page = e.PageBounds; margins = e.MarginBounds; };
 				Pf.Click(pf, "printItem");
 			}, f => f is PrintSizer && Ui.Click(f, "Print"));
-			PreviewPageInfo page = Assert.Single(preview.GetPreviewPageInfo());
-			Rectangle drawn = Drawn(new Bitmap(page.Image, page.PhysicalSize));
-			Margins margins = new PrintDocument().DefaultPageSettings.Margins;
-			Near(margins.Left, drawn.Left); Near(margins.Top, drawn.Top); Near(page.PhysicalSize.Width - margins.Right, drawn.Right);
-			Assert.True(drawn.Bottom < page.PhysicalSize.Height - margins.Bottom);
+			var gs = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("gs", "-q -dNOPAUSE -dBATCH -sDEVICE=bbox " + ps) { UseShellExecute = false, RedirectStandardError = true });
+			string bbox = gs.StandardError.ReadToEnd();
+			gs.WaitForExit();
+			// The box is in points from the bottom left; the bounds are in hundredths of an inch from the top left.
+			int[] box = System.Text.RegularExpressions.Regex.Match(bbox, @"%%BoundingBox: (\d+) (\d+) (\d+) (\d+)").Groups.Cast<System.Text.RegularExpressions.Group>().Skip(1).Select(g => int.Parse(g.Value) * 100 / 72).ToArray();
+			Assert.Equal(4, box.Length);
+			Near(margins.Left, box[0]); Near(margins.Right, box[2]); Near(page.Height - margins.Top, box[3]);
+			Assert.True(box[1] > page.Height - margins.Bottom);
 		}
 	}
 }

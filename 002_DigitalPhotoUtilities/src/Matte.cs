@@ -418,7 +418,7 @@ namespace DigitalPhotoUtilities
 			ImageAttributes imageAtt = new ImageAttributes();
 			imageAtt.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
-			TextureBrush textureBrush = new TextureBrush(texture,new Rectangle(0,0,texture.Width,texture.Height),imageAtt );
+			TextureBrush textureBrush = fadedBrush(texture,new Rectangle(0,0,texture.Width,texture.Height),imageAtt );
 			textureBrush.WrapMode = WrapMode.Tile;
 
 			if (isflat)
@@ -491,7 +491,7 @@ namespace DigitalPhotoUtilities
 			ImageAttributes imageAtt = new ImageAttributes();
 			imageAtt.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 			GraphicsUnit gu = GraphicsUnit.Pixel;
-			TextureBrush reflectionBrush = new TextureBrush(resized, resized.GetBounds(ref gu),imageAtt );
+			TextureBrush reflectionBrush = fadedBrush(resized, resized.GetBounds(ref gu),imageAtt );
 			// The -1 in the matrix mirrors the brush horizontally.
 			reflectionBrush.MultiplyTransform(new System.Drawing.Drawing2D.Matrix(-1,0,0,1,0,0));
 			reflectionBrush.WrapMode = WrapMode.Tile;
@@ -501,6 +501,16 @@ namespace DigitalPhotoUtilities
 
 
 
+
+		// libgdiplus ignores a TextureBrush's ImageAttributes: on Mono the image is drawn through them first.
+		private static TextureBrush fadedBrush(Image image, RectangleF rect, ImageAttributes imageAtt)
+		{
+			if (Type.GetType("Mono.Runtime") == null) return new TextureBrush(image, rect, imageAtt);
+			Bitmap faded = new Bitmap((int) rect.Width, (int) rect.Height, PixelFormat.Format32bppArgb);
+			using (Graphics g = Graphics.FromImage(faded))
+				g.DrawImage(image, new Rectangle(0, 0, faded.Width, faded.Height), rect.X, rect.Y, rect.Width, rect.Height, GraphicsUnit.Pixel, imageAtt);
+			return new TextureBrush(faded);
+		}
 
 		private void shine(Graphics g, Size result, int shineOffset, int borderWidth, int borderHeight)
 		{

@@ -1291,6 +1291,7 @@ namespace PhotoFramer {
       private void openNextItem_Click(object sender, System.EventArgs e) {
 	 string dir=Path.GetDirectoryName(sourceFile);
 	 string[] files=Directory.GetFiles(dir);
+	 Array.Sort(files, StringComparer.OrdinalIgnoreCase); // Linux lists a folder unsorted; Windows by name.
 	 bool nextitem=false;
          
 	 checkDirtyBit();
@@ -1318,6 +1319,7 @@ namespace PhotoFramer {
       private void openPreviousItem_Click(object sender, System.EventArgs e) {
 	 String dir=Path.GetDirectoryName(sourceFile);
 	 String[] files=Directory.GetFiles(dir);
+	 Array.Sort(files, StringComparer.OrdinalIgnoreCase); // Linux lists a folder unsorted; Windows by name.
 	 String previousitem="";
 	 
 	 checkDirtyBit();
@@ -1415,9 +1417,9 @@ namespace PhotoFramer {
          sfd.Filter="Joint Photographic Experts Group (*.jpg)|*.jpg";
 
          try {
-            sfd.FileName=Application.UserAppDataRegistry.GetValue("ImageDirectory").ToString()+"\\"+Path.GetFileNameWithoutExtension(sourceFile)+fileNameTag+".jpg";
+            sfd.FileName=Path.Combine(Application.UserAppDataRegistry.GetValue("ImageDirectory").ToString(), Path.GetFileNameWithoutExtension(sourceFile)+fileNameTag+".jpg");
          } catch {
-            sfd.FileName=System.Environment.GetFolderPath(Environment.SpecialFolder.MyPictures)+"\\"+Path.GetFileNameWithoutExtension(sourceFile)+fileNameTag+".jpg";
+            sfd.FileName=Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.MyPictures), Path.GetFileNameWithoutExtension(sourceFile)+fileNameTag+".jpg");
          }
 
          if(sfd.ShowDialog()!=DialogResult.OK) return;
@@ -2325,7 +2327,8 @@ namespace PhotoFramer {
 	 Graphics g=ppea.Graphics;
 
 	 RectangleF bounds;
-	 if(g.VisibleClipBounds.X<0) {
+	 // Mono's printing Graphics reports an empty visible clip: take the margins then, too.
+	 if(g.VisibleClipBounds.X<0 || g.VisibleClipBounds.IsEmpty) {
 	    bounds=ppea.MarginBounds;
 	 } else {
 	    bounds=new RectangleF(

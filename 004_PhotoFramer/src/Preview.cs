@@ -15,7 +15,7 @@ namespace PhotoFramer
 		public Preview(Image image)
 		{
 			InitializeComponent();
-			pictureBox.Image = image;
+			pictureBox.Image = Type.GetType("Mono.Runtime") != null ? new Bitmap(image) : image; // Mono's PictureBox paints no 24bpp image.
 		}
 
 		private void InitializeComponent()
