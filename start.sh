@@ -6,7 +6,7 @@ cd "$(dirname "$0")"
 args=()
 for a in "$@"; do args+=("$(realpath "$a")"); done
 need=""
-for p in mono-complete xvfb xauth gcc; do dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"; done
+for p in mono-complete xvfb xauth gcc xdg-utils; do dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"; done
 if [ -n "$need" ]; then
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null
 fi

@@ -387,5 +387,32 @@ namespace Tests
 			}
 			Assert.Equal("MyStyle1", Application.UserAppDataRegistry.GetValue("SelectedStyle"));
 		}
+
+		[Fact]
+		public void OnlineHelpAndReportBugHandTheirAddressToTheOpener()
+		{
+			string dir = Ui.TempDir(), handed = Path.Combine(dir, "handed");
+			File.WriteAllText(Path.Combine(dir, "xdg-open"), "#!/bin/sh\nprintf '%s\\n' \"$@\" > " + handed + ".tmp && mv " + handed + ".tmp " + handed + "\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(dir, "xdg-open")).WaitForExit();
+			string path = Environment.GetEnvironmentVariable("PATH");
+			Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+			Func<string, string> click = item =>
+			{
+				Ui.Run(() => Pf.Click(Pf.Start(), item));
+				for (int i = 0; i < 100 && !File.Exists(handed); i++) System.Threading.Thread.Sleep(100);
+				string argument = File.ReadAllText(handed);
+				File.Delete(handed);
+				return argument;
+			};
+			try
+			{
+				Assert.Equal("http://www.framesoft.example/PhotoFramer/manual/manual.htm\n", click("helpItem"));
+				Assert.Equal("mailto:support@framesoft.example?subject=Bug report/Feature request&body=Hi, I would like to report/request the following:\n", click("menuBugReport"));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("PATH", path);
+			}
+		}
 	}
 }

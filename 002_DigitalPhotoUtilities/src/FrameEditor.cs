@@ -2039,7 +2039,9 @@ namespace DigitalPhotoUtilities
 
 		private void helpButton_Click(object sender, System.EventArgs e)
 		{
-			Process.Start("http://www.photoutilities.example/DPU/operation/framer.htm");
+			string address = "http://www.photoutilities.example/DPU/operation/framer.htm";
+			if (Type.GetType("Mono.Runtime") != null) Process.Start("xdg-open", "\"" + address + "\""); // Mono hands no address to the desktop's opener.
+			else Process.Start(address);
 		}
 
 		private void cancelButton_Click(object sender, System.EventArgs e)

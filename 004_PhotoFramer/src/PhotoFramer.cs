@@ -2292,7 +2292,9 @@ namespace PhotoFramer {
          regInfo.ShowDialog(this);
       }
       private void helpItem_Click(object sender, System.EventArgs e) {
-         Process.Start("http://www.framesoft.example/PhotoFramer/manual/manual.htm");
+         string address="http://www.framesoft.example/PhotoFramer/manual/manual.htm";
+         if(Type.GetType("Mono.Runtime")!=null) Process.Start("xdg-open", "\""+address+"\""); // Mono hands no address to the desktop's opener.
+         else Process.Start(address);
       }
 
       private PrinterResolution getHighQualityResolution(PrintDocument prnDoc) {
@@ -2599,7 +2601,8 @@ namespace PhotoFramer {
       private void menuBugReport_Click(object sender, System.EventArgs e) {
         string strbugreport="mailto:support@framesoft.example?subject=Bug report/Feature request&body=Hi, I would like to report/request the following:";
 
-	System.Diagnostics.Process.Start(strbugreport);
+	if(Type.GetType("Mono.Runtime")!=null) System.Diagnostics.Process.Start("xdg-open", "\""+strbugreport+"\""); // Mono hands no address to the desktop's opener.
+	else System.Diagnostics.Process.Start(strbugreport);
       }
 
       public static PhotoFramer Instance=null;

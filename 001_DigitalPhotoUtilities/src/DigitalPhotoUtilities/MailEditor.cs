@@ -558,7 +558,9 @@ namespace DigitalPhotoUtilities
 
 		private void helpButton_Click_1(object sender, System.EventArgs e)
 		{
-			Process.Start("http://www.photohelp.example/DPU/operation/mailer.htm");
+			string address = "http://www.photohelp.example/DPU/operation/mailer.htm";
+			if (Type.GetType("Mono.Runtime") != null) Process.Start("xdg-open", "\"" + address + "\""); // Mono hands no address to the desktop's opener.
+			else Process.Start(address);
 		}
 
 		private void imageQualityBox_TextChanged(object sender, System.EventArgs e)
