@@ -244,6 +244,7 @@ namespace Tests
 			Assert.Equal(1, Fraction.gcd(0, 12));
 			Assert.Equal("1/250", new Fraction(10, 2500).ToString());
 			Assert.Equal("-1/250", new Fraction(-10, 2500).ToString());
+			Assert.Equal("3/4", new Fraction(6, 8).ToString());
 			Assert.Equal((2.5f).ToString("F1"), new Fraction(5, 2).ToString());
 			Assert.Equal("0", new Fraction(0, 7).ToString());
 			Assert.Equal("3", (string)new Fraction(3, 1));

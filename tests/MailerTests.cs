@@ -142,7 +142,7 @@ namespace Tests
 			AddressEntry entry = null;
 			Ui.Run(() => { entry = new AddressEntry(); entry.ShowDialog(); }, f =>
 			{
-				((TextBox)Ui.Field(f, "addressBox")).Text = "a@x.org, b@y.org";
+				((TextBox)Ui.Field(f, "addressBox")).Text = "a@x.org,, b@y.org, ";
 				return Ui.Click(f, "OK");
 			});
 			Assert.Equal(2, entry.Addresses.Count);

@@ -50,6 +50,12 @@ namespace Tests
 				Assert.True(Near(framed.GetPixel(framed.Width / 2, 1), pf.Framer.Wall.Color), "wall");
 				Assert.Equal(Color.FromArgb(110, 38, 30).ToArgb(), pf.Framer.Frame.Color.ToArgb());
 				Assert.Same(framed, ((PictureBox)Ui.Field(pf, "pictureBox")).Image);
+				// A Windows Metafile, which the open dialog offers, is drawn into a bitmap.
+				string wmf = Path.Combine(Ui.TempDir(), "m.wmf");
+				File.WriteAllBytes(wmf, Convert.FromBase64String("183GmgAAAAAAAGQAZABgAAAAAABxVwEACQAAAygAAAABAAcAAAAAAAUAAAALAgAAAAAFAAAADAJkAGQABwAAAPwCAAD/AAAAAAAEAAAALQEAAAcAAAAbBFAAUAAUABQAAwAAAAAA"));
+				Ui.Call(pf, "openImageFile", wmf);
+				Assert.Equal(wmf, pf.SourceFile);
+				Assert.Equal(new Size(100, 100), pf.SourceImage.Size);
 			}, f => Ui.FileDialog(f, file));
 		}
 
@@ -99,6 +105,7 @@ namespace Tests
 			string dir = Ui.TempDir();
 			string file = Pf.PictureFile(dir, "a.jpg"), saved = Path.Combine(dir, "framed.jpg");
 			PhotoFramer.PhotoFramer pf = null;
+			int maximum = 0;
 			Ui.Run(() =>
 			{
 				pf = Pf.Opened(file);
@@ -108,6 +115,7 @@ namespace Tests
 			{
 				if (f is PhotoFramer.ImageSizer)
 				{
+					maximum = ((TrackBar)Ui.Field(f, "qualityBar")).Maximum;
 					((ListBox)Ui.Field(f, "sizeListBox")).SelectedIndex = 9;
 					((TrackBar)Ui.Field(f, "qualityBar")).Value = 50;
 					return Ui.Click(f, "OK");
@@ -115,6 +123,7 @@ namespace Tests
 				return Ui.FileDialog(f, saved);
 			});
 			Assert.Equal(50, pf.SaveQuality);
+			Assert.Equal(100, maximum); // the encoder takes 0-100
 			Assert.Equal(9, PhotoFramer.ImageSizer.GetDefaultValue("SaveSize"));
 			Image expected = null;
 			Ui.Run(() =>
@@ -246,6 +255,12 @@ namespace Tests
 				Pf.Click(pf, "loadAllStylesMenu");
 				Assert.Equal(new[] { "Blue Look", "Cherry Frame" }, Pf.Styles(pf).Keys.Cast<string>().OrderBy(k => k));
 				Assert.Equal("Blue Look", Pf.CheckedStyle(pf));
+
+				// A utility file that holds no style (here a Mailer's) is refused, not added.
+				next = Path.Combine(dir, "Mail.dpuu");
+				using (Stream file = File.Create(next)) new SoapFormatter().Serialize(file, new Mailer());
+				Pf.Click(pf, "importStyleItem");
+				Assert.False(Pf.Styles(pf).ContainsKey("Mail"));
 			}, f => Ui.FileDialog(f, next));
 		}
 

@@ -1707,7 +1707,8 @@ namespace DigitalPhotoUtilities
 				// The preview renders a throwaway Framer built from the current control values, so
 				// the saved framer is untouched until OK; renderingImage is copied because
 				// Simple_Doit receives a new Bitmap each time.
-				Image displayImage = action.Simple_Doit( new Bitmap(renderingImage), newFramer );
+				Image sourceCopy = new Bitmap(renderingImage);
+				Image displayImage = action.Simple_Doit( sourceCopy, newFramer );
 				Image renderPanel = new Bitmap(displayPanel.Width, displayPanel.Height);
 				Graphics g = Graphics.FromImage(renderPanel);
 				g.Clear(displayPanel.BackColor);
@@ -1725,7 +1726,12 @@ namespace DigitalPhotoUtilities
 					float s = (float) displayPanel.Width / displayImage.Width;
 					g.DrawImage(displayImage, new Rectangle(0, (displayPanel.Height - (int)(displayImage.Height * s))/2, (int)(displayImage.Width * s), (int)(displayImage.Height * s)));
 				}
+				Image previousPanel = displayPanel.Image;
 				displayPanel.Image = renderPanel;
+				if (previousPanel != null) previousPanel.Dispose();
+				g.Dispose();
+				displayImage.Dispose();
+				sourceCopy.Dispose();
 			}
 			catch {}
 		}
@@ -1913,6 +1919,7 @@ namespace DigitalPhotoUtilities
 				custColors[15] = colorToInt(bm.GetPixel(3 * step + offset, 3 * step + offset));
 				
 				colorDialog.CustomColors = custColors;
+				bm.Dispose();
 			}
 
 			if (colorDialog.ShowDialog(this) == DialogResult.OK)
@@ -1920,6 +1927,7 @@ namespace DigitalPhotoUtilities
 				button.BackColor = colorDialog.Color;
 				renderDisplayPanel();
 			}
+			colorDialog.Dispose();
 		}
 
 		void measureColorItem(object obj, MeasureItemEventArgs args)
@@ -1974,6 +1982,7 @@ namespace DigitalPhotoUtilities
 			// the text.
 			glyphRect.Offset(glyphRect.Width, 0);
 			g.FillRectangle(newBrush, glyphRect);
+			newBrush.Dispose();
 		}
 
 		private void matte1ActiveBox_CheckedChanged(object sender, System.EventArgs e)
@@ -2074,6 +2083,8 @@ namespace DigitalPhotoUtilities
 			if (renderingImage != currentImage && currentImage != null && textureSize != -1) newTextureSize = textureSize * Math.Max(currentImage.Width, currentImage.Height) / 100;
 			if (textureName != "None")
 				matte.DrawTexture(graphics, textureName, opacity, newTextureSize, new Region(r), r, 0, 0, true);
+			graphics.Dispose();
+			b.Dispose();
 			return image;
 		}
 

@@ -138,6 +138,7 @@ namespace DigitalPhotoUtilities
 			topMatte.InsideDepth = sourceFramer.Matte1.InsideDepth;
 			topMatte.OutsideDepth = sourceFramer.Matte1.OutsideDepth;
 			topMatte.WidthEqHeight = sourceFramer.Matte1.WidthEqHeight;
+			topMatte.ShadowDarkness = sourceFramer.Matte1.ShadowDarkness;
 
 			topMatte.Texture = sourceFramer.Matte1.Texture;
 			topMatte.TextureDepth = sourceFramer.Matte1.TextureDepth;
@@ -154,6 +155,7 @@ namespace DigitalPhotoUtilities
 			middleMatte.Width = sourceFramer.Matte2.Width;
 			middleMatte.Height = sourceFramer.Matte2.Height;
 			middleMatte.WidthEqHeight = sourceFramer.Matte2.WidthEqHeight;
+			middleMatte.ShadowDarkness = sourceFramer.Matte2.ShadowDarkness;
 
 			middleMatte.Texture = sourceFramer.Matte2.Texture;
 			middleMatte.TextureDepth = sourceFramer.Matte2.TextureDepth;
@@ -189,6 +191,8 @@ namespace DigitalPhotoUtilities
 			wall.OutsideDepth = sourceFramer.Wall.OutsideDepth;
 			wall.Width = sourceFramer.Wall.Width;
 			wall.Height = sourceFramer.Wall.Height;
+			wall.WidthEqHeight = sourceFramer.Wall.WidthEqHeight;
+			wall.ShadowDarkness = sourceFramer.Wall.ShadowDarkness;
 
 			// new from 1.3
 			wall.Bevel = sourceFramer.Wall.Bevel;
@@ -201,6 +205,8 @@ namespace DigitalPhotoUtilities
 
 			// new from 1.3
 			wall.Active = sourceFramer.Wall.Active;
+
+			Query = sourceFramer.Query;
 
 			// new from 1.3
 			PaperTexture = sourceFramer.PaperTexture;
@@ -464,9 +470,13 @@ namespace DigitalPhotoUtilities
 			int dx = (newSize.Width - image.Width) / 2;
 			int dy = (newSize.Height - image.Height) / 2;
 
-			// The new bitmap takes its resolution from a Graphics on the source image. That
-			// Graphics is never disposed, and Graphics.FromImage throws for indexed-pixel formats.
-			Bitmap output = new Bitmap(newSize.Width, newSize.Height, Graphics.FromImage(image));
+			// The new bitmap takes its resolution from a Graphics on the source image; an
+			// indexed-pixel picture, on which no Graphics can be made, lends a full-colour copy.
+			Image resolutionSource = (image.PixelFormat & PixelFormat.Indexed) != 0 ? new Bitmap(image) : image;
+			Graphics sourceGraphics = Graphics.FromImage(resolutionSource);
+			Bitmap output = new Bitmap(newSize.Width, newSize.Height, sourceGraphics);
+			sourceGraphics.Dispose();
+			if (resolutionSource != image) resolutionSource.Dispose();
 
 			Graphics g = Graphics.FromImage(output);
 			g.TranslateTransform((float) dx, (float) dy);
@@ -514,6 +524,7 @@ namespace DigitalPhotoUtilities
 					finally { if (glass != null) { glass.Dispose(); } }
 				}
 			}
+			g.Dispose();
 
 			if (output != null)
 			{

@@ -220,9 +220,9 @@ namespace DigitalPhotoUtilities
 
 			// calculate depth in pixels
 			int borderDepth = Math.Max(imageRect.Width,imageRect.Height) * InsideDepth/1000;
-			int shineOffset = borderDepth/5;
-			// The shine offset is taken from the depth before Roundness zeroes it.
+			// As in render, square corners zero the depth before the shine offset is taken.
 			if (Roundness == 0) borderDepth = 0;
+			int shineOffset = borderDepth/5;
 			// Width and Height are percentages of the image size. Continuing the example with 10%:
 			// 2 + 2000*10/100 = 202 px.
 			int borderWidth = shineOffset + imageRect.Width * Width / 100;
@@ -258,9 +258,9 @@ namespace DigitalPhotoUtilities
 
 			// calculate depth in pixels
 			int borderDepth = Math.Max(imageRect.Width,imageRect.Height) * InsideDepth/1000;
-			int shineOffset = borderDepth/5;
-
 			if (Roundness == 0) borderDepth = 0;
+
+			int shineOffset = borderDepth/5;
 
 			// Aspects are height over width. Example: an 800x600 image with a 80x60 border gives
 			// (120+600)/(160+800)=0.75; a wanted 4x5 portrait is 1.25, so this branch runs.
@@ -269,15 +269,15 @@ namespace DigitalPhotoUtilities
 				// Continuing the example: (960*1.25-600)/2 = 300 pixels of border above and below.
 				int newHeight = (int) ((2 * s.Width + imageRect.Width) * desiredAspect - imageRect.Height) / 2;
 				// Converts pixels back to the percentage that CalcBoundingRect uses, removing the
-				// shine offset: (100*300-0)/600 = 50, set on both top and bottom through Height.
-				Height = (100*newHeight-shineOffset)/imageRect.Height;
+				// shine offset: 100*(300-0)/600 = 50, set on both top and bottom through Height.
+				Height = 100*(newHeight-shineOffset)/imageRect.Height;
 			}
 			else  // too tall
 			{
 				int newWidth = (int) ((2 * s.Height + imageRect.Height)/desiredAspect - imageRect.Width) / 2;
 				// Mirror of the branch above: keeps the vertical border and solves for the side
 				// border width, then stores it as a percentage of the image width.
-				Width = (100*newWidth-shineOffset)/imageRect.Width;
+				Width = 100*(newWidth-shineOffset)/imageRect.Width;
 			}
 		}
 
@@ -387,6 +387,7 @@ namespace DigitalPhotoUtilities
 				if (textureSize == -1) scale = 100; // stretch
 				Image scaledTexture = new Bitmap(textureImage,new Size(textureImage.Width*scale/100,textureImage.Height*scale/100));
 				texture(g,scaledTexture,opacity,region,bounds,borderWidth,borderHeight,isflat);
+				scaledTexture.Dispose();
 
 			} catch {}
 			finally
@@ -449,6 +450,8 @@ namespace DigitalPhotoUtilities
 				g.FillRegion(textureBrush, region);
 				g.ResetClip();
 			}
+			textureBrush.Dispose();
+			imageAtt.Dispose();
 
 			
 		}
@@ -539,6 +542,7 @@ namespace DigitalPhotoUtilities
 					g.DrawLine(shadowColor,i,i,result.Width-i,i);
 					g.DrawLine(shadowColor,result.Width-borderWidth+i+shineOffset,borderHeight-(i+shineOffset),result.Width-borderWidth+i+shineOffset,result.Height-borderHeight+i+shineOffset);
 					g.DrawLine(shadowColor,borderWidth-(i+shineOffset),result.Height-borderHeight+i+shineOffset,result.Width-borderWidth+i+shineOffset,result.Height-borderHeight+i+shineOffset);
+					shadowColor.Dispose();
 				}
 
 				// dark shadow
@@ -553,6 +557,7 @@ namespace DigitalPhotoUtilities
 					g.DrawLine(shadowColor,borderWidth-segment+i,borderHeight-segment+i,result.Width-borderWidth+(segment-i),borderHeight-segment+i);
 					g.DrawLine(shadowColor,result.Width-segment+i+shineOffset,segment-(i+shineOffset),result.Width-segment+i+shineOffset,result.Height-segment+i+shineOffset);
 					g.DrawLine(shadowColor,segment-(i+shineOffset),result.Height-segment+i+shineOffset,result.Width-segment+i+shineOffset,result.Height-segment+i+shineOffset);
+					shadowColor.Dispose();
 				}
 
 				bevel(g,result,shineOffset,borderWidth,borderHeight,Color.FromArgb(ShadowDarkness/3,0,0,0),Color.FromArgb(ShadowDarkness,0,0,0));

@@ -46,8 +46,8 @@ namespace DigitalPhotoUtilities
 			return frac.ToString();
 		}
 		/// <summary>
-		/// Exposure form: 10/2500 prints "1/250", 5/2 prints "2.5" with one decimal, and 0 over
-		/// anything prints "0".
+		/// Exposure form: 10/2500 prints "1/250", 3/4 prints "3/4" in lowest terms, 5/2 prints "2.5"
+		/// with one decimal, and 0 over anything prints "0".
 		/// </summary>
 		public override string ToString(){
 			if(Numerator==0)
@@ -56,6 +56,10 @@ namespace DigitalPhotoUtilities
 				return string.Format("{0}",Numerator);
 			// Guidelines tells us to use this form.
 			if(System.Math.Abs(Numerator)<Denominator){
+				if(Denominator%Numerator!=0){
+					Fraction lowest=reduce();
+					return string.Format("{0}/{1}",lowest.Numerator,lowest.Denominator);
+				}
 				if(Numerator<0)
 					return string.Format("-1/{0}",System.Math.Abs(Denominator/Numerator));
 				else

@@ -302,7 +302,7 @@ namespace PhotoFramer
 			// 
 			this.qualityBar.LargeChange = 10;
 			this.qualityBar.Location = new System.Drawing.Point(88, 168);
-			this.qualityBar.Maximum = 110;
+			this.qualityBar.Maximum = 100;
 			this.qualityBar.Minimum = 10;
 			this.qualityBar.Name = "qualityBar";
 			this.qualityBar.Size = new System.Drawing.Size(120, 45);
@@ -570,7 +570,7 @@ namespace PhotoFramer
 			int value = GetDefaultValue("EmailQuality");
 			if (value != -1) parent.EmailQuality = value;
 			
-			qualityBar.Value = parent.EmailQuality;
+			qualityBar.Value = Math.Min(parent.EmailQuality, qualityBar.Maximum);
 
 			// GetDefaultValue returns -1 when there is no stored value, and -1 clears the
 			// selection, so the check below falls back to the first item.
@@ -586,7 +586,7 @@ namespace PhotoFramer
 			int value = GetDefaultValue("SaveQuality");
 			if (value != -1) parent.SaveQuality = value;
 			
-			qualityBar.Value = parent.SaveQuality;
+			qualityBar.Value = Math.Min(parent.SaveQuality, qualityBar.Maximum);
 
 			sizeListBox.SelectedIndex = GetDefaultValue("SaveSize");
 
@@ -631,6 +631,7 @@ namespace PhotoFramer
 			// Now save the image into a stream
 			Stream stream = new MemoryStream(100);
 			saveToStream(stream, Image);
+			stream.Position = 0;
 			// The preview is decoded from the encoded stream, so it shows the compression
 			// artefacts at the chosen quality.
 			Image fullImage = Image.FromStream(stream);
@@ -643,6 +644,8 @@ namespace PhotoFramer
 			// The cursor is restored before the dialog opens, so the wait cursor does not stay up
 			// while the preview is showing.
 			preview.ShowDialog();
+			preview.Dispose();
+			fullImage.Dispose();
 		}
 
 		/// <summary>

@@ -191,6 +191,7 @@ namespace PhotoFramer {
             count=Int64.Parse(key.GetValue(keyName).ToString());
          } catch {}
          key.SetValue(keyName, count+numImages);
+         key.Close();
       }
 
       protected override void Dispose(bool disposing) {
@@ -1175,12 +1176,23 @@ namespace PhotoFramer {
       private string getBackupName(string fileName) {
 	 return Path.GetDirectoryName(fileName)+Path.DirectorySeparatorChar+Path.GetFileNameWithoutExtension(fileName)+"-bak"+Path.GetExtension(fileName);
       }
+      // Style files hold only these types: a file naming any other is refused before it is made.
+      internal class StyleBinder : System.Runtime.Serialization.SerializationBinder {
+         static readonly Type[] styleTypes={ typeof(Hashtable), typeof(ArrayList), typeof(SimpleAction), typeof(Framer), typeof(Framer.BatchSetting), typeof(Matte), typeof(Matte.BevelAmount), typeof(Color) };
+         public override Type BindToType(string assemblyName, string typeName) {
+            foreach(Type t in styleTypes) {
+               if(t.FullName==typeName && t.Assembly.GetName().Name==new AssemblyName(assemblyName).Name) return t;
+            }
+            throw new System.Runtime.Serialization.SerializationException("Not part of a style: "+typeName);
+         }
+      }
       private void loadStyleList(string fileName) {
          Stream inputStream=null;
          try {
             inputStream=File.OpenRead(fileName);
             SoapFormatter soapMaster=new SoapFormatter();
             soapMaster.AssemblyFormat=FormatterAssemblyStyle.Simple;
+            soapMaster.Binder=new StyleBinder();
             styleList=(Hashtable)soapMaster.Deserialize(inputStream);
             
          }catch (Exception e) {
@@ -1347,7 +1359,8 @@ namespace PhotoFramer {
          if(! active) return;
 
          try {
-            image=(Bitmap)System.Drawing.Image.FromFile(fileName);
+            System.Drawing.Image loaded=System.Drawing.Image.FromFile(fileName);
+            image=loaded as Bitmap ?? new Bitmap(loaded); // a metafile (WMF, EMF) is drawn into a bitmap
 
 	    //if the image isn't in a format we can output at the end then we convert it to a 24bpp format we can output at the end.  We instantiate a graphics object from the new image and use it to draw the old image, and produce our result
 	    switch(image.PixelFormat) {
@@ -1360,6 +1373,8 @@ namespace PhotoFramer {
 			Graphics imageconverter=Graphics.FromImage(newImage);
 			imageconverter.PageUnit=GraphicsUnit.Pixel;
 			imageconverter.DrawImage(image, 0, 0, image.Width, image.Height);
+			imageconverter.Dispose();
+			image.Dispose();
 		        image=newImage;
 		   break;
 	    }
@@ -1767,7 +1782,7 @@ namespace PhotoFramer {
          string fileName="VersionInfo.xml";
          System.IO.Stream outputStream;
          if(File.Exists(fileName)) {
-            outputStream=File.OpenWrite(fileName);
+            outputStream=File.Create(fileName);
          } else {
             outputStream=File.Create(fileName);
          }
@@ -2153,7 +2168,7 @@ namespace PhotoFramer {
 	 } else {
 	    if(Cursor.Current!=paintbucket) {
                Cursor.Current=paintbucket;
-	       this.Cursor=eyedropper;
+	       this.Cursor=paintbucket;
 	       pictureBox.Cursor = paintbucket;
 	    }
 	 }
@@ -2192,6 +2207,7 @@ namespace PhotoFramer {
             inputStream=File.OpenRead(ofd.FileName);
             SoapFormatter soapMaster=new SoapFormatter();
             soapMaster.AssemblyFormat=FormatterAssemblyStyle.Simple;
+            soapMaster.Binder=new StyleBinder();
             dpu=(IDigitalPhotoUtility)soapMaster.Deserialize(inputStream);
          } catch (Exception e) {
             Console.WriteLine("Exception encountered while loading style file "+ofd.FileName+":"+e);
@@ -2266,6 +2282,7 @@ namespace PhotoFramer {
 	 g.InterpolationMode=System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 	 
          g.DrawImage(source, 0, 0, source.Width*factor, source.Height*factor);
+	 g.Dispose();
 	 
 	 return newimage;
       }
@@ -2494,7 +2511,7 @@ namespace PhotoFramer {
 	    System.IO.Stream ms=new System.IO.MemoryStream(100);
 	    
 	    saveToStream(ms, sourceImage, rotateDirection.Right);
-	    
+	    ms.Position=0;
 	    sourceImage=System.Drawing.Image.FromStream(ms);
 	    RunAction(false);
 	    System.Windows.Forms.Cursor.Current=oldCursor;
@@ -2508,7 +2525,7 @@ namespace PhotoFramer {
 	    System.IO.Stream ms=new System.IO.MemoryStream(100);
 	    
 	    saveToStream(ms, sourceImage, rotateDirection.Left);
-	    
+	    ms.Position=0;
 	    sourceImage=System.Drawing.Image.FromStream(ms);
 	    RunAction(false);
 	    System.Windows.Forms.Cursor.Current=oldCursor;
@@ -2543,7 +2560,7 @@ namespace PhotoFramer {
             //Ignore the current process
             if (process.Id != current.Id) {
                //Make sure that the process is running from the exe file.
-               if (Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == current.MainModule.FileName) {
+               if (Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == process.MainModule.FileName) {
                //Return the other process instance.
                   return process; 
                }

@@ -131,15 +131,15 @@ namespace DigitalPhotoUtilities
 			{
 				String addr = baseString.Substring(startPos, findPos - startPos).Trim();
 				Mapi.EmailAddress x = new Mapi.EmailAddress(addr, "smtp:" + addr);
-				Addresses.Add(x);
+				if ( addr.Length > 0 ) Addresses.Add(x);
 				startPos = findPos + 1;
 
 				findPos = baseString.IndexOf(',', startPos);
 			}
 
-			// Text after the last comma, or the whole text when there is no comma. A trailing
-			// comma leaves nothing here to add.
-			if ( baseString.Length > startPos )
+			// Text after the last comma, or the whole text when there is no comma. A blank piece
+			// (a doubled or trailing comma) adds nothing.
+			if ( baseString.Substring(startPos).Trim().Length > 0 )
 			{
 				String addr = baseString.Substring(startPos).Trim();
 				Mapi.EmailAddress x = new Mapi.EmailAddress(addr, "smtp:" + addr);

@@ -437,6 +437,7 @@ namespace DigitalPhotoUtilities
 					mailer.To.Add(addr);
 					toBox.Items.Add(addr.Name);
 				}
+			addrEntry.Dispose();
 		}
 
 		private void toAddressButton_Click(object sender, System.EventArgs e)
@@ -472,6 +473,7 @@ namespace DigitalPhotoUtilities
 					mailer.Cc.Add(addr);
 					ccBox.Items.Add(addr.Name);
 				}
+			addrEntry.Dispose();
 		}
 
 		private void ccAddressButton_Click(object sender, System.EventArgs e)

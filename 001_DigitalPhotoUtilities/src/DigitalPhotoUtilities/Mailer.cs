@@ -138,7 +138,11 @@ namespace DigitalPhotoUtilities
 			}
 
 			MapiObj.AddRecip("Photo Tools Support", "support@phototools.example", false);
-			MapiObj.Send(Subject, Body);
+			if (!MapiObj.Send(Subject, Body))
+			{
+				MessageBox.Show("Your email was NOT sent - " + MapiObj.Error(), "MAPISendMail failed!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
 
 			MessageBox.Show("Thank you for reporting this problem.  We appreciate your help in making this a better product.",
 				"The Program May Now Exit If This Was A Serious Error");
@@ -344,7 +348,8 @@ namespace DigitalPhotoUtilities
 					status = "Email not sent.";
 				}
                 
-                if (deleteAfterSend) 
+                // Any image of the batch may have left a copy here; Delete keeps the source files.
+                if (Directory.Exists(tempFiles.TempDir)) 
                 {
                     tempFiles.Delete();
                     Directory.Delete(tempFiles.TempDir);
