@@ -1180,8 +1180,9 @@ namespace PhotoFramer {
       internal class StyleBinder : System.Runtime.Serialization.SerializationBinder {
          static readonly Type[] styleTypes={ typeof(Hashtable), typeof(ArrayList), typeof(SimpleAction), typeof(Framer), typeof(Framer.BatchSetting), typeof(Matte), typeof(Matte.BevelAmount), typeof(Color) };
          public override Type BindToType(string assemblyName, string typeName) {
+            string assembly=new AssemblyName(assemblyName).Name;
             foreach(Type t in styleTypes) {
-               if(t.FullName==typeName && t.Assembly.GetName().Name==new AssemblyName(assemblyName).Name) return t;
+               if(t.FullName==typeName && t.Assembly.GetName().Name==assembly) return t;
             }
             throw new System.Runtime.Serialization.SerializationException("Not part of a style: "+typeName);
          }
@@ -1780,12 +1781,7 @@ namespace PhotoFramer {
          Hashtable versionInfo=createVersionInfoTable();
 
          string fileName="VersionInfo.xml";
-         System.IO.Stream outputStream;
-         if(File.Exists(fileName)) {
-            outputStream=File.Create(fileName);
-         } else {
-            outputStream=File.Create(fileName);
-         }
+         System.IO.Stream outputStream=File.Create(fileName);
          SoapFormatter soapMaster=new SoapFormatter();
          soapMaster.AssemblyFormat=FormatterAssemblyStyle.Simple;
          soapMaster.Serialize(outputStream,versionInfo);
