@@ -11,11 +11,11 @@ if [ -n "$need" ]; then
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null
 fi
 bash stubs/printer.sh
-[ -f 004_PhotoFramer/bin/Release/PhotoFramer.exe ] || dotnet build PhotoFramer.slnx -c Release
+[ -f PhotoFramer/bin/Release/PhotoFramer.exe ] || dotnet build PhotoFramer.slnx -c Release
 if [ -z "${DISPLAY:-}" ]; then
   Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &
   export DISPLAY=:99
   sleep 1
 fi
-cd 004_PhotoFramer/bin/Release
+cd PhotoFramer/bin/Release
 exec mono PhotoFramer.exe "${args[@]}"
