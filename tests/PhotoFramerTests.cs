@@ -281,14 +281,14 @@ namespace Tests
 
 				Cursor.Position = box.PointToScreen(new Point(picture.X + 10, picture.Y + 10));
 				Application.DoEvents();
-				Ui.Call(pf, "PhotoFramer_Click", box, EventArgs.Empty);
+				Ui.Call(pf, "pictureBox_Click", box, EventArgs.Empty);
 				Color picked = (Color)Ui.Field(pf, "currentColor");
 				Assert.True(Near(picked, Color.Red, 40));
 
 				Point onMatte = new Point(picture.X - matte1.Width / 2, picture.Y + 150);
 				Cursor.Position = box.PointToScreen(onMatte);
 				Application.DoEvents();
-				Ui.Call(pf, "PhotoFramer_Click", box, EventArgs.Empty);
+				Ui.Call(pf, "pictureBox_Click", box, EventArgs.Empty);
 				Assert.Equal(picked, Pf.Overrides(pf)[0]);
 				Assert.True(Near(((Bitmap)pf.FramedImage).GetPixel(onMatte.X, onMatte.Y), picked, 40));
 

@@ -973,7 +973,7 @@ namespace DigitalPhotoUtilities
 			this.frameCompositionBar.TickFrequency = 50;
 			this.toolTip1.SetToolTip(this.frameCompositionBar, "Frame Composition (Shininess)");
 			this.frameCompositionBar.Value = 1;
-			this.frameCompositionBar.Scroll += new System.EventHandler(this.frameCompoisitionBar_Scroll);
+			this.frameCompositionBar.Scroll += new System.EventHandler(this.frameCompositionBar_Scroll);
 			// 
 			// frameStyle
 			// 
@@ -2236,7 +2236,7 @@ namespace DigitalPhotoUtilities
 			renderDisplayPanel();
 		}
 
-		private void frameCompoisitionBar_Scroll(object sender, System.EventArgs e)
+		private void frameCompositionBar_Scroll(object sender, System.EventArgs e)
 		{
 			renderDisplayPanel();
 		}

@@ -304,7 +304,7 @@ namespace DigitalPhotoUtilities
 		{
 			Framer newFramer = new Framer(this); // Copy to avoid changing original.
 
-			int currentMatte = 1;
+			int matteNum = 1;
 
 			ArrayList sizes = new ArrayList();
 			Rectangle newImageRect =  new Rectangle(0, 0, sourceImage.Width, sourceImage.Height);
@@ -314,8 +314,8 @@ namespace DigitalPhotoUtilities
 			int lastActiveMatte = 0;
 			for (int i = FrameList.Count; i > 0; i--)
 			{
-				Matte currentMatteNum = (Matte) FrameList[i-1];
-				if (currentMatteNum.Active && currentMatteNum.Width != 0 && currentMatteNum.Height != 0)
+				Matte matte = (Matte) FrameList[i-1];
+				if (matte.Active && matte.Width != 0 && matte.Height != 0)
 				{
 					lastActiveMatte = i;
 					break;
@@ -349,7 +349,7 @@ namespace DigitalPhotoUtilities
 				// The check counts from 1, matching lastActiveMatte. So only the outermost active,
 				// non-zero matte is stretched to the desired aspect. It is given the rectangle it
 				// surrounds, which already includes every inner matte.
-				if (lastActiveMatte == currentMatte++)
+				if (lastActiveMatte == matteNum++)
 				{
 					matte.AdjustToDesiredAspect(newImageRect, aspectRatio);
 				}
@@ -454,9 +454,9 @@ namespace DigitalPhotoUtilities
 			{
 				FrameEditor editor = new FrameEditor(this, action, image);
 
-				DialogResult wasCancelled = editor.ShowDialog();
+				DialogResult result = editor.ShowDialog();
 
-				if (wasCancelled == DialogResult.Cancel)
+				if (result == DialogResult.Cancel)
 				{
 					action.CancelDoit();
 					return UtilityAttributes.Nothing;

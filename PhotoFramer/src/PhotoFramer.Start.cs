@@ -44,7 +44,7 @@ namespace PhotoFramer {
          panel.DragEnter+=new DragEventHandler(panelDragEnter);
          panel.DragDrop+=new DragEventHandler(panelDragDrop);
          panel.DragLeave+=new EventHandler(panelDragLeave);
-         pictureBox.Click+=new EventHandler(PhotoFramer_Click);
+         pictureBox.Click+=new EventHandler(pictureBox_Click);
          pictureBox.MouseMove+=new MouseEventHandler(pictureBox_MouseMove);
          KeyPreview=true;
          KeyDown+=new KeyEventHandler(keyDownProcessor);
@@ -56,7 +56,7 @@ namespace PhotoFramer {
          adjustForScreenSize();
          try { fileNameTag=Application.UserAppDataRegistry.GetValue("FileNameTag").ToString(); } catch { fileNameTag="_framed"; }
          active=ConfirmRegistration();
-         loadstyleList();
+         loadStyleList();
          CheckVersion();
 
          if(args.Length>0) {

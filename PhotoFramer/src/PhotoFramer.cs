@@ -1009,12 +1009,12 @@ namespace PhotoFramer {
             int xstart = rand.Next(tilesperside);
             int ystart = rand.Next(tilesperside);
 
-            Bitmap smalim = new Bitmap(image, new Size(tilesize,tilesize));
+            Bitmap smallImage = new Bitmap(image, new Size(tilesize,tilesize));
             System.Collections.SortedList sortedColors= new System.Collections.SortedList();
 
             for(int x=xstart; x<tilesize; x+=tilesperside) {
             for(int y=ystart; y<tilesize; y+=tilesperside) {
-               Color c=smalim.GetPixel(x,y);
+               Color c=smallImage.GetPixel(x,y);
                float brightness=c.GetBrightness();
 
                //avoid duplicate keys
@@ -1150,7 +1150,7 @@ namespace PhotoFramer {
          base.OnClosing(e);
          checkDirtyBit();
          Application.UserAppDataRegistry.SetValue("SelectedStyle",getCheckedStyle().Text);
-         savestyleList();
+         saveStyleList();
       }
 
       protected override void OnResize(EventArgs ea) {
@@ -1158,7 +1158,7 @@ namespace PhotoFramer {
          scaleImage();
       }
 
-      private void loadstyleList() {
+      private void loadStyleList() {
          loadStyleList(AppDomain.CurrentDomain.SetupInformation.ApplicationBase+setupFileName);
          
          //select the style
@@ -1222,7 +1222,7 @@ namespace PhotoFramer {
 	    frameMenu.MenuItems.Add(key,menuHandler);
          }
       }
-      private void savestyleList() {
+      private void saveStyleList() {
 	 saveStyleList(AppDomain.CurrentDomain.SetupInformation.ApplicationBase+setupFileName);
       }
       private void saveStyleList(string fileName) {
@@ -2129,7 +2129,7 @@ namespace PhotoFramer {
 	 return image.GetPixel(point.X, point.Y);
       }
 
-      private void PhotoFramer_Click(object sender, System.EventArgs e) {
+      private void pictureBox_Click(object sender, System.EventArgs e) {
          if(image==null) return;
 
          Point loc=pictureBox.PointToClient(MousePosition);
@@ -2585,9 +2585,9 @@ namespace PhotoFramer {
          foreach(string key in versionInfo.Keys) { crashReport+=key+" "+versionInfo[key]+"\r\n"; }
          crashReport+=strErr;
    
-         IDictionary ey=Environment.GetEnvironmentVariables( );
-	 foreach(string key in ey.Keys) {
-	    crashReport+="\r\n"+key + " = " + ey[key] + "\r\n";
+         IDictionary environment=Environment.GetEnvironmentVariables( );
+	 foreach(string key in environment.Keys) {
+	    crashReport+="\r\n"+key + " = " + environment[key] + "\r\n";
 	 }
          if(User!=null) {
             crashReport+= "\r\nRegistration Info"+

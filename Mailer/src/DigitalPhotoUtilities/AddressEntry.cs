@@ -130,8 +130,8 @@ namespace DigitalPhotoUtilities
 			while ( findPos != -1 )
 			{
 				String addr = baseString.Substring(startPos, findPos - startPos).Trim();
-				Mapi.EmailAddress x = new Mapi.EmailAddress(addr, "smtp:" + addr);
-				if ( addr.Length > 0 ) Addresses.Add(x);
+				Mapi.EmailAddress entry = new Mapi.EmailAddress(addr, "smtp:" + addr);
+				if ( addr.Length > 0 ) Addresses.Add(entry);
 				startPos = findPos + 1;
 
 				findPos = baseString.IndexOf(',', startPos);
@@ -142,8 +142,8 @@ namespace DigitalPhotoUtilities
 			if ( baseString.Substring(startPos).Trim().Length > 0 )
 			{
 				String addr = baseString.Substring(startPos).Trim();
-				Mapi.EmailAddress x = new Mapi.EmailAddress(addr, "smtp:" + addr);
-				Addresses.Add(x);
+				Mapi.EmailAddress entry = new Mapi.EmailAddress(addr, "smtp:" + addr);
+				Addresses.Add(entry);
 			}
 		}
 	}

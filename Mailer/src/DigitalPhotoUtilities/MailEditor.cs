@@ -337,7 +337,7 @@ namespace DigitalPhotoUtilities
 			this.helpButton.Size = new System.Drawing.Size(96, 23);
 			this.helpButton.TabIndex = 38;
 			this.helpButton.Text = "Help";
-			this.helpButton.Click += new System.EventHandler(this.helpButton_Click_1);
+			this.helpButton.Click += new System.EventHandler(this.helpButton_Click);
 			// 
 			// MailEditor
 			// 
@@ -558,7 +558,7 @@ namespace DigitalPhotoUtilities
 			mailer.OriginalQuality = true;
 		}
 
-		private void helpButton_Click_1(object sender, System.EventArgs e)
+		private void helpButton_Click(object sender, System.EventArgs e)
 		{
 			string address = "http://www.photohelp.example/DPU/operation/mailer.htm";
 			if (Type.GetType("Mono.Runtime") != null) Process.Start("xdg-open", "\"" + address + "\""); // Mono hands no address to the desktop's opener.

@@ -256,13 +256,13 @@ namespace DigitalPhotoUtilities
 				if (encoderParameters.Count > 0)
 				{
 					int i=0;
-					EncoderParameters iinfo=new EncoderParameters(encoderParameters.Count);
+					EncoderParameters parameters=new EncoderParameters(encoderParameters.Count);
 					foreach (EncoderParameter param in encoderParameters)
 					{
-						iinfo.Param[i++] = param;
+						parameters.Param[i++] = param;
 					}
 
-					result.Save(imageFilename, codecs[1], iinfo);
+					result.Save(imageFilename, codecs[1], parameters);
 				}
 				else
 				{
