@@ -36,10 +36,10 @@ namespace DigitalPhotoUtilities
 		}
 
 		public static implicit operator float(Fraction frac){
-			return (float)(frac.Numerator) / (float)(frac.Denominator);
+			return (float)frac.Numerator / frac.Denominator;
 		}
 		public static explicit operator double(Fraction frac){
-			return (double)(frac.Numerator) / (double)(frac.Denominator);
+			return (double)frac.Numerator / frac.Denominator;
 		}
 		public static implicit operator string(Fraction frac){
 

@@ -379,8 +379,7 @@ namespace DigitalPhotoUtilities
 
 			// Textures are matched by file name without extension; a saved texture with no
 			// matching file leaves its combo as it was, normally None.
-			string TexPath = Framer.TextureDir;
-			string[] fileArray = Directory.GetFiles(TexPath, "*.jpg");
+			string[] fileArray = Directory.GetFiles(Framer.TextureDir, "*.jpg");
 			foreach (string fileName in fileArray)
 			{
 				string file = Path.GetFileNameWithoutExtension(fileName);
@@ -1886,7 +1885,6 @@ namespace DigitalPhotoUtilities
 		void otherColorClick(object obj, EventArgs args, Control button)
 		{
 			// Show the color dialog.
-			MenuItem item = (MenuItem)obj;
 			ColorDialog colorDialog = new ColorDialog();
 			colorDialog.Color = button.BackColor;
 			colorDialog.FullOpen = true;
@@ -1900,7 +1898,6 @@ namespace DigitalPhotoUtilities
 				// slots; slots run column by column, top to bottom.
 				Bitmap bm = new Bitmap(currentImage, new Size(numColors, numColors));
 				int[] custColors = new int[16];
-				Color c = bm.GetPixel(offset, offset);
 				custColors[0] = colorToInt(bm.GetPixel(offset, offset));
 				custColors[1] = colorToInt(bm.GetPixel(offset, step + offset));
 				custColors[2] = colorToInt(bm.GetPixel(offset, 2 * step + offset));

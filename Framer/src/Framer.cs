@@ -412,8 +412,8 @@ namespace DigitalPhotoUtilities
 
 			// For example, a 100x50 image with 10px borders on every side becomes 120x70, giving
 			// 1.2 x 1.4. A zero-width or zero-height image gives Infinity or NaN here.
-			return new SizeF((float) newImageRect.Width / (float) sourceImage.Width,
-							 (float) newImageRect.Height / (float) sourceImage.Height);
+			return new SizeF((float) newImageRect.Width / sourceImage.Width,
+							 (float) newImageRect.Height / sourceImage.Height);
 		}
 
 		public void SetMatteColor(int matteNum, Color color)
@@ -479,7 +479,7 @@ namespace DigitalPhotoUtilities
 			if (resolutionSource != image) resolutionSource.Dispose();
 
 			Graphics g = Graphics.FromImage(output);
-			g.TranslateTransform((float) dx, (float) dy);
+			g.TranslateTransform(dx, dy);
 			g.DrawImage(image, 0, 0);
 
 			Size newImageSize = new Size(image.Width, image.Height);

@@ -111,7 +111,7 @@ namespace PhotoFramer
 			{
 				// The frame makes the image bigger, so sizes are worked out from the framed
 				// dimensions.
-				SizeF border = pf.Framer.ExpansionFactor(pf.SourceImage as Image);
+				SizeF border = pf.Framer.ExpansionFactor(pf.SourceImage);
 				SizeF newSize = new SizeF(pf.SourceImage.Width*border.Width, pf.SourceImage.Height*border.Height);
 				int minDim = (int)Math.Min(newSize.Width, newSize.Height);
 
@@ -190,7 +190,7 @@ namespace PhotoFramer
 			}
 			else
 			{
-				SizeF border = pf.Framer.ExpansionFactor(pf.SourceImage as Image);
+				SizeF border = pf.Framer.ExpansionFactor(pf.SourceImage);
 				SizeF newSize = new SizeF(pf.SourceImage.Width*border.Width, pf.SourceImage.Height*border.Height);
 				// The framed size is never smaller than the source, so this scale gives back the
 				// source dimensions (scale 1 when there is no frame).
@@ -481,7 +481,7 @@ namespace PhotoFramer
 			ImageCodecInfo[] info = ImageCodecInfo.GetImageEncoders();
 			EncoderParameters param = new EncoderParameters(1);
 			// The quality bar value is passed straight to the encoder as the quality parameter.
-			param.Param[0] = new EncoderParameter(Encoder.Quality, (long)qualityBar.Value);
+			param.Param[0] = new EncoderParameter(Encoder.Quality, qualityBar.Value);
 			image.Save(stream, info[1], param);
 
 			// Restore the cursor
@@ -502,10 +502,10 @@ namespace PhotoFramer
 
 			// Resize the image the same way we did for the actual operation
 			// Better be the same scaleFactor or we're toast.
-			float scaleFactor = calculateSizingFactor(parent.SourceImage as Image);
+			float scaleFactor = calculateSizingFactor(parent.SourceImage);
 			// This must use the same scale factor as the real save or e-mail step; otherwise the
 			// size estimate does not match the file produced.
-			Image = parent.RenderSized(parent.SourceImage as Image, scaleFactor);
+			Image = parent.RenderSized(parent.SourceImage, scaleFactor);
 
 			// Save it to a memory stream.
 			Stream stream = new MemoryStream(100);

@@ -176,8 +176,6 @@ namespace PhotoFramer {
 
       }
       private void adjustForScreenSize() {
-         int screenwidth=SystemInformation.PrimaryMonitorSize.Width;
-
          try {
             Downsample=bool.Parse(Application.UserAppDataRegistry.GetValue("Downsample").ToString());
          } catch {}
@@ -185,8 +183,7 @@ namespace PhotoFramer {
 
       private void recordStats(string keyName, int numImages) {
          long count=0;
-         string odometerKey="Odometer";
-         RegistryKey key=Application.UserAppDataRegistry.CreateSubKey(odometerKey);
+         RegistryKey key=Application.UserAppDataRegistry.CreateSubKey("Odometer");
          try {
             count=Int64.Parse(key.GetValue(keyName).ToString());
          } catch {}
@@ -1064,8 +1061,8 @@ namespace PhotoFramer {
 
          // Offer the suggested color scheme as custom colors
          if(sourceImage!=null) {
-            int[] predefinedColors = new int[16];
-            for(int k=0; k<16; k++) {
+            int[] predefinedColors = new int[numColorSchemeColors];
+            for(int k=0; k<numColorSchemeColors; k++) {
                predefinedColors[k]=colorToInt(colorScheme[k]);
             }
             cd.CustomColors=predefinedColors;
@@ -1130,7 +1127,7 @@ namespace PhotoFramer {
 
             EventHandler newHandler=new EventHandler(colorSchemeClick);
             MenuItem mi;
-            for(int i=1; i<=16;i++) {
+            for(int i=1; i<=numColorSchemeColors;i++) {
                mi=new MenuItem("Suggested Color"+i);
                mi.Click+=newHandler;
                mi.OwnerDraw=true;
@@ -1282,7 +1279,6 @@ namespace PhotoFramer {
 	 
          OpenFileDialog ofd=new OpenFileDialog();
          ofd.Title="Load image";
-         ofd.Filter="PhotoFramer Setup Files(*.pfsf)|*.pfsf";
          ofd.Filter="Joint Photographic Experts Group (*.jpg)|*.jpg|Tag Image File Format (*.tif)|*.tif|Compuserve Graphics Interchange Format (*.gif)|*.gif|Windows Device Independent Bitmap (*.bmp)|*.bmp|Portable Network Graphics (*.png)|*.png|Windows Metafile (*.wmf)|*.wmf|Windows Enhanced Metafile (*.emf)|*.emf|All Files (*.*)|*.*";
          try { ofd.InitialDirectory=Application.UserAppDataRegistry.GetValue("ImageDirectory").ToString(); } catch {}
          ofd.DefaultExt="*.jpg";
@@ -1528,7 +1524,7 @@ namespace PhotoFramer {
 
 	 resizedImage=resizeSourceImage(sourceImage, sizefactor);
 
-	 image = (Bitmap)basicRender(resizedImage, framer, showDialog);
+	 image = basicRender(resizedImage, framer, showDialog);
 
          scaleImage();
          pictureBox.Image = image;
@@ -1723,9 +1719,8 @@ namespace PhotoFramer {
       }
 
       private void deleteSelectedStyle() {
-         SimpleAction action=null;
 	 MenuItem mi=getCheckedStyle();
-         action=(SimpleAction)styleList[mi.Text];
+         SimpleAction action=(SimpleAction)styleList[mi.Text];
          if(MessageBox.Show("Are you sure you want to delete "+mi.Text+"?", "Confirm Delete", MessageBoxButtons.YesNo) != DialogResult.Yes) return;
          frameMenu.MenuItems.Remove(mi);
          if(action==null) return;
@@ -1754,7 +1749,7 @@ namespace PhotoFramer {
 	       return;
 	    }
 	    
-	    styleList.Add(an.ActionName, (SimpleAction)styleList[mi.Text]);
+	    styleList.Add(an.ActionName, styleList[mi.Text]);
 	    styleList.Remove(mi.Text);
 	    
 	    stuffStyleMenu();
@@ -2380,7 +2375,7 @@ namespace PhotoFramer {
 	    height=(int)bounds.Height;
 	 }
     
-	 if(((float)printImage.Width)/((float)width)>((float)printImage.Height)/((float)height)) {
+	 if((float)printImage.Width/width>(float)printImage.Height/height) {
 	    height=(printImage.Height*width)/printImage.Width;
 	 } else {
 	    width=(printImage.Width*height)/printImage.Height;
@@ -2485,8 +2480,8 @@ namespace PhotoFramer {
 	 ImageCodecInfo[] encoders=ImageCodecInfo.GetImageEncoders();
 	 EncoderParameters parms=new EncoderParameters(1);
 
-	 long rotation=13L;
-	 if(direction==rotateDirection.Left) rotation=15L;
+	 long rotation=(long)EncoderValue.TransformRotate90;
+	 if(direction==rotateDirection.Left) rotation=(long)EncoderValue.TransformRotate270;
 	 
 	 parms.Param[0]=new EncoderParameter(System.Drawing.Imaging.Encoder.Transformation, rotation);
 	 if(Type.GetType("Mono.Runtime")!=null) {
@@ -2576,8 +2571,7 @@ namespace PhotoFramer {
       private static int numColorSchemeColors=16;
 
       private static string generateErrorMessage(Exception e) {
-	 string message = generateErrorMessage(String.Format("\r\nException:\r\n{0}\r\n\r\nSource:\r\n{1}\r\n\r\nEnvironment:\r\n", e.ToString(), e.Source.ToString()));
-	 return message;
+	 return generateErrorMessage(String.Format("\r\nException:\r\n{0}\r\n\r\nSource:\r\n{1}\r\n\r\nEnvironment:\r\n", e.ToString(), e.Source.ToString()));
       }
       private static string generateErrorMessage(string strErr) {
          string crashReport="\r\n";

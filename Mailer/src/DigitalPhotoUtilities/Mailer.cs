@@ -194,7 +194,7 @@ namespace DigitalPhotoUtilities
 		public void Start_Doit(Form parent, IDigitalPhotoAction action, out UtilityAttributes input, out UtilityAttributes output, ref ArrayList fileList)
 		{
 			input = UtilityAttributes.IsApplication | UtilityAttributes.IsFilter | UtilityAttributes.IsSource;
-			output = 0;
+			output = UtilityAttributes.Nothing;
 
 			if (!active)
 			{
@@ -235,7 +235,7 @@ namespace DigitalPhotoUtilities
 
 			if (!active)
 			{
-				return 0;
+				return UtilityAttributes.Nothing;
 			}
 
 			string imageFilename;
@@ -279,7 +279,7 @@ namespace DigitalPhotoUtilities
 
 			destinationFile = imageFilename;
 			Trace.WriteLine(string.Format("Mailer: image saved to {0}", Path.GetFileName(imageFilename)));
-			return 0;
+			return UtilityAttributes.Nothing;
 		}
 
 		public void End_Doit(Form parent, IDigitalPhotoAction action)
