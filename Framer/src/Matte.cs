@@ -251,7 +251,6 @@ namespace DigitalPhotoUtilities
 			// them equal would undo the wanted aspect.
 			WidthEqHeight = false;
 
-			float originalAspect = (float)imageRect.Height / imageRect.Width;
 			Size s = CalcBoundingRect(imageRect);
 			float desiredAspect = desiredSize.Height / desiredSize.Width;
 			float newAspect = (float)(2 * s.Height + imageRect.Height) / (2 * s.Width + imageRect.Width);
@@ -322,8 +321,8 @@ namespace DigitalPhotoUtilities
 			// drawing it first leaves it visible.
 			innerShadow(g,screen,borderDepth,ShadowDarkness);
 
-			Brush openingBrush = new SolidBrush(Color);
-			g.FillRegion(openingBrush,screenRgn);
+			Brush matteBrush = new SolidBrush(Color);
+			g.FillRegion(matteBrush,screenRgn);
 			// Roundness 0 or 1 tiles the texture in one direction; higher values rotate it on the
 			// side strips.
 			if (Texture != null) DrawTexture(g,Texture,TextureDepth,TextureSize,screenRgn,new Rectangle(0,0,result.Width,result.Height),borderWidth,borderHeight,(Roundness <= 1));
@@ -537,12 +536,12 @@ namespace DigitalPhotoUtilities
 					// 0 at both edges. Shine is used as an alpha value, so it must stay within
 					// 0-255.
 					int opacity = Shine * (segment - Math.Abs(segment-2*i))/segment;
-					Pen shadowColor = new Pen(Color.FromArgb(opacity,255,255,220)); // yellow
-					g.DrawLine(shadowColor,i,i,i,result.Height-i);
-					g.DrawLine(shadowColor,i,i,result.Width-i,i);
-					g.DrawLine(shadowColor,result.Width-borderWidth+i+shineOffset,borderHeight-(i+shineOffset),result.Width-borderWidth+i+shineOffset,result.Height-borderHeight+i+shineOffset);
-					g.DrawLine(shadowColor,borderWidth-(i+shineOffset),result.Height-borderHeight+i+shineOffset,result.Width-borderWidth+i+shineOffset,result.Height-borderHeight+i+shineOffset);
-					shadowColor.Dispose();
+					Pen shinePen = new Pen(Color.FromArgb(opacity,255,255,220)); // yellow
+					g.DrawLine(shinePen,i,i,i,result.Height-i);
+					g.DrawLine(shinePen,i,i,result.Width-i,i);
+					g.DrawLine(shinePen,result.Width-borderWidth+i+shineOffset,borderHeight-(i+shineOffset),result.Width-borderWidth+i+shineOffset,result.Height-borderHeight+i+shineOffset);
+					g.DrawLine(shinePen,borderWidth-(i+shineOffset),result.Height-borderHeight+i+shineOffset,result.Width-borderWidth+i+shineOffset,result.Height-borderHeight+i+shineOffset);
+					shinePen.Dispose();
 				}
 
 				// dark shadow
@@ -552,12 +551,12 @@ namespace DigitalPhotoUtilities
 					// The dark band fades in from transparent to Shine across the shine depth plus
 					// the offset.
 					int opacity = i * Shine / segment;
-					Pen shadowColor = new Pen(Color.FromArgb(opacity,0,0,0));
-					g.DrawLine(shadowColor,borderWidth-segment+i,borderHeight-segment+i,borderWidth-segment+i,result.Height-borderHeight+(segment-i));
-					g.DrawLine(shadowColor,borderWidth-segment+i,borderHeight-segment+i,result.Width-borderWidth+(segment-i),borderHeight-segment+i);
-					g.DrawLine(shadowColor,result.Width-segment+i+shineOffset,segment-(i+shineOffset),result.Width-segment+i+shineOffset,result.Height-segment+i+shineOffset);
-					g.DrawLine(shadowColor,segment-(i+shineOffset),result.Height-segment+i+shineOffset,result.Width-segment+i+shineOffset,result.Height-segment+i+shineOffset);
-					shadowColor.Dispose();
+					Pen shadowPen = new Pen(Color.FromArgb(opacity,0,0,0));
+					g.DrawLine(shadowPen,borderWidth-segment+i,borderHeight-segment+i,borderWidth-segment+i,result.Height-borderHeight+(segment-i));
+					g.DrawLine(shadowPen,borderWidth-segment+i,borderHeight-segment+i,result.Width-borderWidth+(segment-i),borderHeight-segment+i);
+					g.DrawLine(shadowPen,result.Width-segment+i+shineOffset,segment-(i+shineOffset),result.Width-segment+i+shineOffset,result.Height-segment+i+shineOffset);
+					g.DrawLine(shadowPen,segment-(i+shineOffset),result.Height-segment+i+shineOffset,result.Width-segment+i+shineOffset,result.Height-segment+i+shineOffset);
+					shadowPen.Dispose();
 				}
 
 				bevel(g,result,shineOffset,borderWidth,borderHeight,Color.FromArgb(ShadowDarkness/3,0,0,0),Color.FromArgb(ShadowDarkness,0,0,0));
