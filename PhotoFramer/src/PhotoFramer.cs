@@ -62,9 +62,9 @@ namespace PhotoFramer {
       private System.Windows.Forms.MenuItem openItem;
       private System.Windows.Forms.MenuItem menuItem6;
       private System.Windows.Forms.MenuItem exitItem;
-      private System.Windows.Forms.MenuItem menuItem8;
-      private System.Windows.Forms.MenuItem menuItem9;
-      private System.Windows.Forms.MenuItem menuItem10;
+      private System.Windows.Forms.MenuItem cutItem;
+      private System.Windows.Forms.MenuItem copyItem;
+      private System.Windows.Forms.MenuItem pasteItem;
       private System.Windows.Forms.PictureBox pictureBox;
       private System.Windows.Forms.OpenFileDialog openFileDialog1;
       private System.Windows.Forms.Panel panel;
@@ -75,7 +75,7 @@ namespace PhotoFramer {
       private System.Windows.Forms.MenuItem zoomInItem;
       private System.Windows.Forms.MenuItem zoomOutItem;
       private System.Windows.Forms.MenuItem saveItem;
-      private System.Windows.Forms.MenuItem menuItem4;
+      private System.Windows.Forms.MenuItem aboutMenuItem;
       private System.Windows.Forms.MenuItem menuItem16;
       private System.Windows.Forms.MenuItem menuItem13;
       private System.Windows.Forms.MenuItem percent50Item;
@@ -126,7 +126,7 @@ namespace PhotoFramer {
       private System.Windows.Forms.MenuItem undoItem;
       private System.Windows.Forms.MenuItem closeItem;
       private System.Windows.Forms.MenuItem editMenuItem;
-      private System.Windows.Forms.MenuItem menuItem2;
+      private System.Windows.Forms.MenuItem rotateMenuItem;
       private System.Windows.Forms.MenuItem rotateRightItem;
       private System.Windows.Forms.MenuItem rotateLeftItem;
       private System.Windows.Forms.MenuItem openNextItem;
@@ -220,9 +220,9 @@ namespace PhotoFramer {
          this.exitItem=new System.Windows.Forms.MenuItem();
          this.editMenuItem=new System.Windows.Forms.MenuItem();
          this.undoItem=new System.Windows.Forms.MenuItem();
-         this.menuItem8=new System.Windows.Forms.MenuItem();
-         this.menuItem9=new System.Windows.Forms.MenuItem();
-         this.menuItem10=new System.Windows.Forms.MenuItem();
+         this.cutItem=new System.Windows.Forms.MenuItem();
+         this.copyItem=new System.Windows.Forms.MenuItem();
+         this.pasteItem=new System.Windows.Forms.MenuItem();
          this.viewItem=new System.Windows.Forms.MenuItem();
          this.autoFitItem=new System.Windows.Forms.MenuItem();
          this.percent25Item=new System.Windows.Forms.MenuItem();
@@ -232,7 +232,7 @@ namespace PhotoFramer {
          this.menuItem13=new System.Windows.Forms.MenuItem();
          this.zoomInItem=new System.Windows.Forms.MenuItem();
          this.zoomOutItem=new System.Windows.Forms.MenuItem();
-         this.menuItem2=new System.Windows.Forms.MenuItem();
+         this.rotateMenuItem=new System.Windows.Forms.MenuItem();
          this.rotateRightItem=new System.Windows.Forms.MenuItem();
          this.rotateLeftItem=new System.Windows.Forms.MenuItem();
          this.frameMenu=new System.Windows.Forms.MenuItem();
@@ -254,7 +254,7 @@ namespace PhotoFramer {
          this.moreColorsItem=new System.Windows.Forms.MenuItem();
          this.pictureColorsItem=new System.Windows.Forms.MenuItem();
          this.customColorItem=new System.Windows.Forms.MenuItem();
-         this.menuItem4=new System.Windows.Forms.MenuItem();
+         this.aboutMenuItem=new System.Windows.Forms.MenuItem();
          this.optionItem=new System.Windows.Forms.MenuItem();
          this.helpItem=new System.Windows.Forms.MenuItem();
          this.RegInfoItem=new System.Windows.Forms.MenuItem();
@@ -313,10 +313,10 @@ namespace PhotoFramer {
             this.fileMenuItem,
             this.editMenuItem,
             this.viewItem,
-            this.menuItem2,
+            this.rotateMenuItem,
             this.frameMenu,
             this.colorsItem,
-            this.menuItem4});
+            this.aboutMenuItem});
          // 
          // fileMenuItem
          // 
@@ -409,9 +409,9 @@ namespace PhotoFramer {
          this.editMenuItem.Index=1;
          this.editMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.undoItem,
-            this.menuItem8,
-            this.menuItem9,
-            this.menuItem10});
+            this.cutItem,
+            this.copyItem,
+            this.pasteItem});
          this.editMenuItem.Text="&Edit";
          // 
          // undoItem
@@ -421,26 +421,26 @@ namespace PhotoFramer {
          this.undoItem.Text="&Undo";
          this.undoItem.Click+=new System.EventHandler(this.undoItem_Click);
          // 
-         // menuItem8
+         // cutItem
          // 
-         this.menuItem8.Enabled=false;
-         this.menuItem8.Index=1;
-         this.menuItem8.Shortcut=System.Windows.Forms.Shortcut.CtrlX;
-         this.menuItem8.Text="&Cut";
+         this.cutItem.Enabled=false;
+         this.cutItem.Index=1;
+         this.cutItem.Shortcut=System.Windows.Forms.Shortcut.CtrlX;
+         this.cutItem.Text="&Cut";
          // 
-         // menuItem9
+         // copyItem
          // 
-         this.menuItem9.Enabled=false;
-         this.menuItem9.Index=2;
-         this.menuItem9.Shortcut=System.Windows.Forms.Shortcut.CtrlC;
-         this.menuItem9.Text="C&opy";
+         this.copyItem.Enabled=false;
+         this.copyItem.Index=2;
+         this.copyItem.Shortcut=System.Windows.Forms.Shortcut.CtrlC;
+         this.copyItem.Text="C&opy";
          // 
-         // menuItem10
+         // pasteItem
          // 
-         this.menuItem10.Enabled=false;
-         this.menuItem10.Index=3;
-         this.menuItem10.Shortcut=System.Windows.Forms.Shortcut.CtrlV;
-         this.menuItem10.Text="&Paste";
+         this.pasteItem.Enabled=false;
+         this.pasteItem.Index=3;
+         this.pasteItem.Shortcut=System.Windows.Forms.Shortcut.CtrlV;
+         this.pasteItem.Text="&Paste";
          // 
          // viewItem
          // 
@@ -506,13 +506,13 @@ namespace PhotoFramer {
          this.zoomOutItem.Text="Zoom &Out   Ctrl Shift -";
          this.zoomOutItem.Click+=new System.EventHandler(this.zoomOutItem_Click);
          // 
-         // menuItem2
+         // rotateMenuItem
          // 
-         this.menuItem2.Index=3;
-         this.menuItem2.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+         this.rotateMenuItem.Index=3;
+         this.rotateMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.rotateRightItem,
             this.rotateLeftItem});
-         this.menuItem2.Text="Rotate";
+         this.rotateMenuItem.Text="Rotate";
          // 
          // rotateRightItem
          // 
@@ -661,10 +661,10 @@ namespace PhotoFramer {
          this.customColorItem.Text="Custom Color";
          this.customColorItem.Click+=new System.EventHandler(this.customColorItem_Click);
          // 
-         // menuItem4
+         // aboutMenuItem
          // 
-         this.menuItem4.Index=6;
-         this.menuItem4.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+         this.aboutMenuItem.Index=6;
+         this.aboutMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.optionItem,
             this.helpItem,
             this.RegInfoItem,
@@ -673,7 +673,7 @@ namespace PhotoFramer {
             this.menuItem5,
             this.aboutItem,
             this.versionInfoItem});
-         this.menuItem4.Text="&About";
+         this.aboutMenuItem.Text="&About";
          // 
          // optionItem
          // 
